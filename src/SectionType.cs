@@ -1,0 +1,40 @@
+using UnityEngine;
+
+/// <summary>
+/// SECTION_NONE is zero, the default for an unassigned field. Members are numbered in order, so the
+/// two big-broken kinds come after LOW_SLOPE; new members belong at the end to keep stored values
+/// stable.
+/// </summary>
+public enum SectionType
+{
+    SECTION_NONE,
+
+    // NORMAL
+    SECTION_NORMAL_COMPLETE,
+    SECTION_NORMAL_LEFT_BROKEN,
+    SECTION_NORMAL_RIGHT_BROKEN,
+    SECTION_NORMAL_LEFT_TURNING,
+    SECTION_NORMAL_RIGHT_TURNING,
+    SECTION_NORMAL_BOTH_TURNING,
+    SECTION_NORMAL_LINK,
+
+    // HIGH
+    SECTION_HIGH_COMPLETE,
+    SECTION_HIGH_LEFT_TURNING,
+    SECTION_HIGH_RIGHT_TURNING,
+    SECTION_HIGH_BOTH_TURNING,
+    SECTION_HIGH_LINK,
+    SECTION_HIGH_SLOPE,
+
+    // LOW
+    SECTION_LOW_COMPLETE,
+    SECTION_LOW_LEFT_TURNING,
+    SECTION_LOW_RIGHT_TURNING,
+    SECTION_LOW_BOTH_TURNING,
+    SECTION_LOW_LINK,
+    SECTION_LOW_SLOPE,
+
+    // NORMAL BIG BROKEN
+    SECTION_NORMAL_LEFT_BIG_BROKEN,
+    SECTION_NORMAL_RIGHT_BIG_BROKEN,
+}
