@@ -9,6 +9,18 @@ public class Common
 
     public static ShuffleBagManager<int> Shuffle_INT = new ShuffleBagManager<int>();
 
+    //音乐序号: 2 游戏中, 3 死神出现, 4 游戏结束
+    public enum MUSIC_TYPE
+    {
+        READY = 1,
+        INGAME_SOUND = 2,
+        GAMEOVER = 4,
+        SLOT_MACHINE = 5,
+    }
+
+    //时间服务器地址
+    public static string TIME_SERVER_URL = "http://time.example/ServerTime.php";
+
     public static float TURN_COMMAND_DISTANCE = 20;    //多久有个转弯指令
     public static float ROAD_WIDTH = 2.75f;          //路面宽度
     public static float ACCLERATION_RANGE = 0.4f;      //加速度范围
@@ -193,16 +205,16 @@ public class Common
     public static SectionShapeType GetSectionShapeType(SectionType type)
     {
         // This depends on the SectionType order: each shape's members must stay in one run from
-        // CENTER to LINK. Anything outside the three runs counts as WALL.
-        if (type >= SectionType.SECTION_NORMAL_CENTER && type <= SectionType.SECTION_NORMAL_LINK)
+        // COMPLETE to LINK. Anything outside the three runs counts as WALL.
+        if (type >= SectionType.SECTION_NORMAL_COMPLETE && type <= SectionType.SECTION_NORMAL_LINK)
         {
             return SectionShapeType.WALL;
         }
-        else if (type >= SectionType.SECTION_HIGH_CENTER && type <= SectionType.SECTION_HIGH_LINK)
+        else if (type >= SectionType.SECTION_HIGH_COMPLETE && type <= SectionType.SECTION_HIGH_LINK)
         {
             return SectionShapeType.HIGH;
         }
-        else if (type >= SectionType.SECTION_LOW_CENTER && type <= SectionType.SECTION_LOW_LINK)
+        else if (type >= SectionType.SECTION_LOW_COMPLETE && type <= SectionType.SECTION_LOW_LINK)
         {
             return SectionShapeType.LOW;
         }

@@ -34,7 +34,7 @@ public class DailyTime : MonoBehaviour {
 	IEnumerator Start()
 	{
 		
-		www = new WWW ("http://time.example/ServerTime.php");
+		www = new WWW (Common.TIME_SERVER_URL);
 
 		while (!www.isDone)
 		{

@@ -84,7 +84,7 @@ public class FatigueValueControl : MonoBehaviour
 	}
 
 	IEnumerator GetWebTime(){
-		WWW www = new WWW("http://time.example/ServerTime.php");
+		WWW www = new WWW(Common.TIME_SERVER_URL);
 		while (!www.isDone)
 		{
 			yield return www;

@@ -59,17 +59,6 @@ public enum CoinListID
 
 
 
-public enum CoinListLevel
-{
-	COIN_ONE = 1,
-	COIN_TWO = 2,
-	COIN_THREE = 3,
-	COIN_FOUR = 4,
-	COIN_FIVE = 5
-}
-
-
-
 public enum CoinListType
 {
 	COINLIST_STRAIGHT = 1,

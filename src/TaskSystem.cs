@@ -125,7 +125,7 @@ public class TaskSystem : MonoBehaviour
 	IEnumerator GetWebTime()
 	{
 		
-		WWW www = new WWW("http://time.example/ServerTime.php");
+		WWW www = new WWW(Common.TIME_SERVER_URL);
 		
 		while(!www.isDone)
 		{

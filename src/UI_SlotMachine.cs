@@ -1,14 +1,5 @@
 using UnityEngine;
 
-public enum MACHINE_STATE
-{
-	SLOT_STOP,
-	SLOT_BEGINNING,
-	SLOT_SPIN,
-	SLOT_SLOW,
-	SLOT_DISPLAY
-}
-
 public class UI_SlotMachine : MonoBehaviour {
 	public MACHINE_STATE m_State;
 	public UI_Slot[] m_SlotArray;
