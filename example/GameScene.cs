@@ -413,7 +413,7 @@ public static class GameScene
 			GameObject b = Prefab("Block" + blocks[i], "Block" + blocks[i]);
 			b.layer = Common.ROAD_BLOCK_COLLIDER;
 			bool high = i >= (int)BlockID.BLOCK_VINE;
-			Box(b, new Vector3(0, high ? 2.5f : 0, 0), new Vector3(W, high ? 1.4f : 2.4f, 1));
+			Box(b, new Vector3(0, high ? 2.5f : -0.2f, 0), new Vector3(W, high ? 1.4f : 2.0f, 1));
 			Rend(b);
 			b.AddComponent<RoadHelpCollider>().m_Type = RoadHelpCollider.ColliderType.TYPE_BLOCK;
 			p.Blocks[i] = b;
@@ -459,7 +459,7 @@ public static class GameScene
 			Anim(body, Clip("fly", 1.0f));
 			GameObject model = Obj(types[i] == MonsterControl.MonsterType.Fire ? "Fire" : "Model", body.transform);
 			Rend(model);
-			Anim(model, Clip("idle", 1.0f), Clip("attack", 0.6f, 0.3f, "_event_Attack_Damage", 0.6f, "_event_AttackEnd"), Clip("die", 0.5f));
+			Anim(model, Clip("idle", 1.0f), Clip("attack", 1.2f, 0.8f, "_event_Attack_Damage", 1.2f, "_event_AttackEnd"), Clip("die", 0.5f));
 			model.AddComponent<MonsterControl>().m_monsterType = types[i];
 			p.Monsters[i] = root;
 		}

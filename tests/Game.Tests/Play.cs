@@ -42,6 +42,48 @@ public static class Play
 		Host.Wait(1.0f);
 	}
 
+	public static CreateRoadInfo Road { get { return SceneBuilder.m_pIns.m_CurrentRoad; } }
+	public static RoadInfo RoadInfo { get { return RoadInfoManager.GetSingleton().GetRoadInfo(Road.m_ID); } }
+	public static Vector3 HeroOnRoad { get { return Road.m_Obj.transform.InverseTransformPoint(RoleControl.m_pIns.transform.position); } }
+
+	/// <summary>Runs on until `until` holds, at most `seconds` of game time.</summary>
+	public static bool RunUntil(System.Func<bool> until, float seconds = 30)
+	{
+		for (int i = 0; i < seconds / GameScene.FRAME; i++)
+		{
+			if (until()) return true;
+			Host.Frames(1);
+		}
+		return until();
+	}
+
+	/// <summary>Runs on like a player until `until` holds: taps at monsters ahead, jumps the blocks.</summary>
+	public static bool Drive(System.Func<bool> until, float seconds = 30)
+	{
+		return RunUntil(delegate
+		{
+			if (until()) return true;
+			if (RoleControl.m_pIns.m_bDead || RoleControl.m_pIns.getCharacterState() != CharacterState.Running) return false;
+			GameObject monster = MonsterManager.m_pIns.getNextMonster();
+			if (monster != null && ((MonsterControl)monster.GetComponentInChildren(typeof(MonsterControl))).RoleDistance() < 13)
+				Host.Tap();
+			float ahead = RoleControl.m_pIns.getRoleSpeed() * 0.25f + 2;
+			foreach (RoadBlock block in RoadInfo.m_RoadBlockList)
+				if (HeroOnRoad.z > block.m_Depth - ahead && HeroOnRoad.z < block.m_Depth - 1.5f) Host.Swipe("up");
+			return until();
+		}, seconds);
+	}
+
+	/// <summary>Swipes the way the current road turns once its turn can be commanded, and runs into the turn.</summary>
+	public static void TurnAtCorner()
+	{
+		string road = Road.m_Obj.name;
+		RoadInfo info = RoadInfo;
+		Assert.True(Drive(() => HeroOnRoad.z > info.m_TurnPoint - 15), "never near the turn of " + road);
+		Host.Swipe(info.m_type == RoadType.ROAD_RIGHT ? "right" : "left");
+		Assert.True(RunUntil(() => Road.m_Obj.name != road, 5), "no turn on " + road);
+	}
+
 	public static void NoErrors()
 	{
 		Assert.True(Engine.ExceptionCount == 0, Engine.LastException == null ? "" : Engine.LastException.ToString());
