@@ -330,6 +330,7 @@ public static class GameScene
 		game.m_PanelManager = ui.GetComponent<UIPanelManager>();
 		game.DoorEffectRoot = start.m_Door.transform;
 		FillUI(game);
+		game.m_RewardCoinTip.AddComponent<SpriteText>();
 		PGHighScoreBinding.sharedInstance.m_Listener = controller;
 		IABAndroid.callbackObject = controller;
 	}

@@ -38,6 +38,9 @@ public class DancerTrailControl : MonoBehaviour {
 	
 	public	void	StartRenderTrail()
 	{
+		m_WeaponTrail_Left.Emit = true;
+		m_WeaponTrail_Right.Emit = true;
+		timer = 0.0f;
 	}
 	
 	// Update is called once per frame

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -57,13 +58,21 @@ public static class Play
 		return until();
 	}
 
-	/// <summary>Runs on like a player until `until` holds: taps at monsters ahead, jumps the blocks.</summary>
+	/// <summary>Runs on like a player until `until` holds: taps at monsters ahead, jumps the blocks,
+	/// and swipes the way the road turns once the turn can be commanded.</summary>
 	public static bool Drive(System.Func<bool> until, float seconds = 30)
 	{
+		string swiped = null;
 		return RunUntil(delegate
 		{
 			if (until()) return true;
 			if (RoleControl.m_pIns.m_bDead || RoleControl.m_pIns.getCharacterState() != CharacterState.Running) return false;
+			if (swiped != Road.m_Obj.name && HeroOnRoad.z > RoadInfo.m_TurnPoint - 15)
+			{
+				swiped = Road.m_Obj.name;
+				Host.Swipe(RoadInfo.m_type == RoadType.ROAD_RIGHT ? "right" : "left");
+				return until();
+			}
 			GameObject monster = MonsterManager.m_pIns.getNextMonster();
 			if (monster != null && ((MonsterControl)monster.GetComponentInChildren(typeof(MonsterControl))).RoleDistance() < 13)
 				Host.Tap();
@@ -74,15 +83,40 @@ public static class Play
 		}, seconds);
 	}
 
-	/// <summary>Swipes the way the current road turns once its turn can be commanded, and runs into the turn.</summary>
+	/// <summary>Drives on to the next road.</summary>
 	public static void TurnAtCorner()
 	{
 		string road = Road.m_Obj.name;
-		RoadInfo info = RoadInfo;
-		Assert.True(Drive(() => HeroOnRoad.z > info.m_TurnPoint - 15), "never near the turn of " + road);
-		Host.Swipe(info.m_type == RoadType.ROAD_RIGHT ? "right" : "left");
-		Assert.True(RunUntil(() => Road.m_Obj.name != road, 5), "no turn on " + road);
+		Assert.True(Drive(() => Road.m_Obj.name != road), "no turn on " + road);
 	}
+
+	/// <summary>The hearts the HUD shows.</summary>
+	public static int Hp { get { return System.Array.FindAll(UI.m_Bloods, b => b.renderer.enabled).Length; } }
+
+	/// <summary>A monster of that type on the current road, z along it.</summary>
+	public static MonsterControl PlaceMonster(float z, MonsterControl.MonsterType type)
+	{
+		for (int i = 0; i < MonsterPercent.m_pIns.m_MonsterTypePercentList.Count; i++)
+			MonsterPercent.m_pIns.m_MonsterTypePercentList[i] = i == (int)type ? 100 : 0;
+		RoadInfo info = new RoadInfo(Road.m_ID, RoadType.ROAD_LEFT, RoadHardLevel.ROAD_SIMPLE);
+		info.AddMonsterPos(z);
+		MonsterManager.m_pIns.CreateRoadMonster(Road.m_Obj, info);
+		List<GameObject> list = MonsterManager.m_pIns.m_MonsterMap[Road.m_Obj.name];
+		return (MonsterControl)list[list.Count - 1].GetComponentInChildren(typeof(MonsterControl));
+	}
+
+	/// <summary>A pooled object (coin, item, block) put on the current road at that local point.</summary>
+	public static GameObject PlaceOnRoad(string poolTag, Vector3 local)
+	{
+		GameObject g = SceneManager.m_pIns.GetGameObj(poolTag);
+		g.SetActiveRecursively(true);
+		g.transform.parent = Road.m_Obj.transform;
+		g.transform.localPosition = local;
+		return g;
+	}
+
+	/// <summary>Clears the current road of its monsters.</summary>
+	public static void NoMonsters() { MonsterManager.m_pIns.RemoveMonster(Road.m_Obj.name); }
 
 	public static void NoErrors()
 	{
