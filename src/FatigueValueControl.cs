@@ -195,10 +195,10 @@ public class FatigueValueControl : MonoBehaviour
 
 	void OnApplicationFocus(bool focus)
 	{
-		if(m_LifeCurrentNum < Common.LIFE_MAX)
+		if(!focus || m_LifeCurrentNum < Common.LIFE_MAX)
 		{
 			// On losing focus, the server time is estimated from the local seconds passed since
-			// the first fetch, and then saved.
+			// the first fetch, and then saved, whatever the fatigue: TaskSystem reads it back.
 			if(!focus)
 			{
 				//  记录此时系统时间
@@ -263,10 +263,11 @@ public class FatigueValueControl : MonoBehaviour
 			
 			string timeCountDownMinute = string.Empty;
 			string timeCountDownSecond = string.Empty;
-			// The minutes shown are the interval minus the elapsed minutes minus one, and the
-			// seconds are 60 minus the elapsed seconds. With a 10-minute interval and 3:20
-			// elapsed, this shows 06:40.
-			float secondsCountDown = Common.TIMESPAN_GETLIFE - m_TimeSpan.Minutes - 1;
+			// The minutes shown are the interval minus the elapsed minutes, less one unless the
+			// elapsed time is a whole number of minutes, and the seconds are 60 minus the elapsed
+			// seconds, 60 reading 00. With a 10-minute interval, 3:20 elapsed shows 06:40 and 3:00
+			// elapsed shows 07:00.
+			float secondsCountDown = Common.TIMESPAN_GETLIFE - m_TimeSpan.Minutes - (m_TimeSpan.Seconds > 0 ? 1 : 0);
 			if(secondsCountDown < 10)
 			{
 				timeCountDownMinute = "0" + secondsCountDown;
@@ -276,7 +277,7 @@ public class FatigueValueControl : MonoBehaviour
 				timeCountDownMinute = secondsCountDown.ToString();
 			}
 
-			float secondsCountDown_Second = 60 - m_TimeSpan.Seconds;
+			float secondsCountDown_Second = (60 - m_TimeSpan.Seconds) % 60;
 			if(secondsCountDown_Second < 10)
 			{
 				timeCountDownSecond = "0" + secondsCountDown_Second;

@@ -61,6 +61,7 @@ public class DashTests
 		GameObject block = Play.PlaceOnRoad("BlockSkull", new Vector3(0, 0, Play.HeroOnRoad.z + 12));
 
 		Host.Press("_invoke_Invincible");
+		float start = Time.time;
 		Assert.True(RoleControl.m_pIns.m_bDash);
 		Assert.Equal(0.05f, Play.UI.m_ProgressBar.Value, 2);
 		Assert.False(block.collider.enabled);
@@ -71,7 +72,7 @@ public class DashTests
 
 		// ITEM_Dash level 1 lasts 400 / 35 seconds, then the run goes on 0.4 faster than before
 		Assert.True(Play.RunUntil(() => !RoleControl.m_pIns.m_bDash, 8));
-		Assert.InRange(Time.time, 1 + 2 / 30f + 1 + Common.ItemDashTime(1), 1 + 2 / 30f + 1 + Common.ItemDashTime(1) + 0.2f);
+		Assert.InRange(Time.time - start, Common.ItemDashTime(1), Common.ItemDashTime(1) + 0.1f);
 		Assert.Equal(before + 0.4f, SpeedManager.m_pIns.speed, 1);
 		Assert.False(RoleControl.m_pIns.m_bDead);
 		Play.NoErrors();

@@ -40,7 +40,7 @@ public static class Play
 		Start(all);
 		Host.Wait(1.0f);
 		Host.Press("_invoke_BeforeStartGame");
-		Host.Wait(1.0f);
+		Host.Wait(1.5f);
 	}
 
 	public static CreateRoadInfo Road { get { return SceneBuilder.m_pIns.m_CurrentRoad; } }
