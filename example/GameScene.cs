@@ -154,7 +154,7 @@ public static class GameScene
 	}
 
 	/// <summary>Gives every empty UI field of the script a placeholder: a GameObject with a renderer,
-	/// a button collider and the UI animations, and the field's component on it.</summary>
+	/// a (button) collider and the UI animations, and the field's component on it.</summary>
 	static void FillUI(MonoBehaviour script)
 	{
 		foreach (FieldInfo f in script.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
@@ -196,7 +196,7 @@ public static class GameScene
 	{
 		GameObject g = Obj(name, parent);
 		Rend(g);
-		Box(g, Vector3.zero, Vector3.one, true);
+		g.AddComponent<Collider>();
 		AnimationClip[] clips = new AnimationClip[UiClips.Length];
 		for (int i = 0; i < clips.Length; i++) clips[i] = Clip(UiClips[i], 0.5f);
 		Anim(g, clips);

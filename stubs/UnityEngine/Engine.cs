@@ -144,7 +144,7 @@ namespace UnityEngine
 		static void RunMessage(string message, object arg = null)
 		{
 			foreach (MonoBehaviour mb in s_Scripts.ToArray())
-				if (mb.m_Started && Runnable(mb)) Call(mb, message, arg);
+				if (mb.m_Started && FindMethod(mb.GetType(), message) != null && Runnable(mb)) Call(mb, message, arg);
 		}
 
 		internal static void OnComponentAdded(Component c)
@@ -253,20 +253,21 @@ namespace UnityEngine
 		}
 
 		// ---------------------------------------------------------------- messages
-		static Dictionary<KeyValuePair<Type, string>, MethodInfo> s_Methods = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
+		static Dictionary<Type, Dictionary<string, MethodInfo>> s_Methods = new Dictionary<Type, Dictionary<string, MethodInfo>>();
 
 		static MethodInfo FindMethod(Type type, string name)
 		{
-			KeyValuePair<Type, string> key = new KeyValuePair<Type, string>(type, name);
+			Dictionary<string, MethodInfo> methods;
+			if (!s_Methods.TryGetValue(type, out methods)) s_Methods[type] = methods = new Dictionary<string, MethodInfo>();
 			MethodInfo found;
-			if (s_Methods.TryGetValue(key, out found)) return found;
+			if (methods.TryGetValue(name, out found)) return found;
 			for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
 			{
 				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					if (m.Name == name && m.GetParameters().Length <= 1) { found = m; break; }
 				if (found != null) break;
 			}
-			s_Methods[key] = found;
+			methods[name] = found;
 			return found;
 		}
 

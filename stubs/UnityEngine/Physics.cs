@@ -36,10 +36,13 @@ namespace UnityEngine
 			{
 				Vector3 min = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue);
 				Vector3 max = -min;
+				Transform t = transform;
+				Vector3 pos = t.position, scale = t.lossyScale;
+				Quaternion rot = t.rotation;
 				for (int i = 0; i < 8; i++)
 				{
 					Vector3 c = center + Vector3.Scale(size * 0.5f, new Vector3((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1));
-					Vector3 w = transform.TransformPoint(c);
+					Vector3 w = pos + rot * Vector3.Scale(scale, c);
 					min = new Vector3(Math.Min(min.x, w.x), Math.Min(min.y, w.y), Math.Min(min.z, w.z));
 					max = new Vector3(Math.Max(max.x, w.x), Math.Max(max.y, w.y), Math.Max(max.z, w.z));
 				}
@@ -84,9 +87,9 @@ namespace UnityEngine
 		{
 			CollisionFlags flags = CollisionFlags.None;
 			Bounds start = bounds;
-			List<Collider> solids = new List<Collider>();
+			List<KeyValuePair<Collider, Bounds>> solids = new List<KeyValuePair<Collider, Bounds>>();
 			foreach (Collider c in Engine.s_Colliders.ToArray())
-				if (c.Live && !c.isTrigger && !(c is CharacterController)) solids.Add(c);
+				if (c.Live && !c.isTrigger && !(c is CharacterController)) solids.Add(new KeyValuePair<Collider, Bounds>(c, c.bounds));
 			List<Collider> hits = new List<Collider>();
 			Vector3 pos = transform.position;
 
@@ -98,9 +101,10 @@ namespace UnityEngine
 			if ((flags & CollisionFlags.Below) == 0)
 			{
 				Bounds b = bounds;
-				foreach (Collider c in solids)
+				foreach (KeyValuePair<Collider, Bounds> s in solids)
 				{
-					Bounds o = c.bounds;
+					Collider c = s.Key;
+					Bounds o = s.Value;
 					if (Overlap2D(b, o) && o.max.y <= b.min.y + 0.001f && o.max.y >= b.min.y - skinWidth)
 					{
 						flags |= CollisionFlags.Below;
@@ -143,16 +147,17 @@ namespace UnityEngine
 		}
 
 		/// <summary>A horizontal sweep: stops at the first box in the way, or steps up onto a low one.</summary>
-		Vector3 MoveAxis(Vector3 pos, int axis, float d, List<Collider> solids, List<Collider> hits, ref CollisionFlags flags)
+		Vector3 MoveAxis(Vector3 pos, int axis, float d, List<KeyValuePair<Collider, Bounds>> solids, List<Collider> hits, ref CollisionFlags flags)
 		{
 			if (d == 0) return pos;
 			Bounds b = BoundsAt(pos);
 			float feet = b.min.y;
 			float travel = d;
 			float climb = feet;
-			foreach (Collider c in solids)
+			foreach (KeyValuePair<Collider, Bounds> s in solids)
 			{
-				Bounds o = c.bounds;
+				Collider c = s.Key;
+				Bounds o = s.Value;
 				int other = axis == 0 ? 2 : 0;
 				if (!(Get(b.min, other) < Get(o.max, other) - 0.001f && Get(b.max, other) > Get(o.min, other) + 0.001f)) continue;
 				if (o.max.y <= feet + 0.001f || o.min.y >= b.max.y - 0.001f) continue;
@@ -176,15 +181,16 @@ namespace UnityEngine
 			return pos;
 		}
 
-		Vector3 MoveVertical(Vector3 pos, float d, List<Collider> solids, List<Collider> hits, ref CollisionFlags flags)
+		Vector3 MoveVertical(Vector3 pos, float d, List<KeyValuePair<Collider, Bounds>> solids, List<Collider> hits, ref CollisionFlags flags)
 		{
 			if (d == 0) return pos;
 			Bounds b = BoundsAt(pos);
 			float travel = d;
 			Collider stop = null;
-			foreach (Collider c in solids)
+			foreach (KeyValuePair<Collider, Bounds> s in solids)
 			{
-				Bounds o = c.bounds;
+				Collider c = s.Key;
+				Bounds o = s.Value;
 				if (!Overlap2D(b, o)) continue;
 				if (d < 0)
 				{
