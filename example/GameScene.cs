@@ -294,7 +294,11 @@ public static class GameScene
 		water.m_GridObjSerilizationArray = new GameObject[9];
 		for (int i = 0; i < 9; i++)
 			water.m_GridObjSerilizationArray[i] = Obj("WaterTile" + i, water.transform, new Vector3((i % 3 - 1) * 120, -5, (1 - i / 3) * 120));
-		Obj("Sky").AddComponent<SkyDoom>();
+		GameObject sky = Obj("Sky");
+		sky.AddComponent<SkyDoom>();
+		UVMoveAnim clouds = sky.AddComponent<UVMoveAnim>();
+		clouds.m_Mat = new Material(Shader.Find("Sky"));
+		clouds.m_Speed = 0.05f;
 		Obj("LightingBuild").AddComponent<LightingBuild>().Camera = cam;
 		GameObject shadow = Obj("Shadow");
 		Rend(shadow);

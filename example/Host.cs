@@ -124,9 +124,27 @@ public static class Host
 		sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "reaper: pos {0} state {1} hurting bar {2:F2}",
 			DeathControl.m_pIns.transform.position, DeathControl.m_pIns.m_characterState, ui.m_DeathHurtingBar.Value));
 		sb.AppendLine("camera: " + Camera.main.transform.position);
+		int lightning = 0, effects = 0;
+		foreach (GameObject g in Engine.SceneObjects)
+		{
+			if (g.GetComponent<Lighting>() != null) lightning++;
+			if (g.GetComponent<EffectBase>() != null) effects++;
+		}
+		sb.AppendLine(string.Format("scenery: sky {0} shadow {1} water centre {2} lightning {3} effects {4} warning flag {5}",
+			SkyDoom(), Shadow.m_pIns.transform.position, WaterCentre(), lightning, effects, WarningFlag.m_pIns.renderer.enabled ? "on" : "off"));
 		sb.AppendLine("audio: " + Audio());
 		if (Engine.ExceptionCount > 0) sb.AppendLine("errors: " + Engine.ExceptionCount + " (last: " + Engine.LastException.Message + ")");
 		return sb.ToString();
+	}
+
+	static Vector3 SkyDoom() { return GameObject.Find("Sky").transform.position; }
+
+	/// <summary>The middle of the nine water tiles.</summary>
+	static Vector3 WaterCentre()
+	{
+		Vector3 sum = Vector3.zero;
+		foreach (GameObject tile in GameObject.Find("Water").GetComponent<WaterBuild>().m_GridObjSerilizationArray) sum += tile.transform.position;
+		return sum / 9;
 	}
 
 	static float Heading(Transform t)
