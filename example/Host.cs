@@ -98,6 +98,9 @@ public static class Host
 		sb.AppendLine("panel: " + (panel == null ? "-" : panel.name));
 		if (panel != null) sb.AppendLine("texts:" + Texts(panel.transform));
 		sb.AppendLine("hud:" + Texts(GameObject.Find("Common").transform));
+		sb.AppendLine(string.Format("profile: name {0} money {1} fatigue {2} hero {3} tutorial {4}", PlayerPrefs.GetString("PlayerName"),
+			PlayerPrefs.GetInt("TOTAL_MONEY"), PlayerPrefs.GetInt("FATIGUEVALUE", Common.LIFE_MAX), PlayerPrefs.GetInt("ACTIVE_ROLE") + 1,
+			PlayerPrefs.GetInt("SETTING_TUTORIAL") == 1 ? "on" : "off"));
 		List<string> tips = new List<string>();
 		foreach (FieldInfo f in typeof(GameUIController).GetFields())
 		{
