@@ -283,6 +283,12 @@ public static class GameScene
 		start.m_Door = Obj("Door", start.transform, new Vector3(0, 0, -50));
 		Rend(start.m_Door);
 		Anim(start.m_Door, Clip("DoorBreak", 1.0f));
+		for (int side = -1; side <= 1; side += 2)
+		{
+			GameObject gate = Obj("GateWall", start.transform, new Vector3(side * 4.0f, 0, -50));
+			gate.layer = Common.OFF_ROAD_BUILDING_COLLIDER;
+			Box(gate, new Vector3(0, 3, 0), new Vector3(2, 6, 2));
+		}
 
 		GameObject cam = Obj("Main Camera");
 		cam.tag = "MainCamera";
