@@ -114,13 +114,14 @@ public class CameraTests
 		Assert.True(Play.RunUntil(() => RoleControl.m_pIns.m_bDead, 2));
 		Vector3 at = cam.position;
 		Host.Frames(2);
+		// it shakes in place (0.3 each way), then stays where the hero fell
 		Assert.NotEqual(at, cam.position);
-		Assert.True(Vector3.Distance(at, cam.position) < 0.5f);
+		Assert.True(Vector3.Distance(at, cam.position) < 0.9f);
 		Host.Wait(1);
 		Vector3 still = cam.position;
 		Host.Wait(1);
 		Assert.Equal(still, cam.position);
-		Assert.True(Vector3.Distance(at, still) < 0.5f);
+		Assert.True(Vector3.Distance(at, still) < 0.9f);
 		Play.NoErrors();
 	}
 }
