@@ -58,10 +58,13 @@ public static class GameScene
 	public static readonly string[] Musics = { "Title", "Ready", "InGame", "Reaper", "GameOver", "SlotMachine" };
 
 	// ------------------------------------------------------------------ start
-	/// <summary>A fresh engine on Android with the network up, the time server on 127.0.0.1, the profile
-	/// in prefsFile (null: in memory only), and the two levels registered; then the title level loads.</summary>
+	/// <summary>A fresh engine on Android (invariant locale: month-first dates) with the network up, the
+	/// time server on 127.0.0.1, the profile in prefsFile (null: in memory only), and the two levels
+	/// registered; then the title level loads.</summary>
 	public static void Start(string prefsFile)
 	{
+		System.Globalization.CultureInfo.DefaultThreadCurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
+		System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
 		Engine.Reset();
 		Application.platform = RuntimePlatform.Android;
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;

@@ -10,7 +10,7 @@ public class FatigueTests
 	[Fact]
 	public void FatigueComesBackOnePointPerEightMinutesOfServerTimeWithItsCountdown()
 	{
-		Play.Start("FATIGUEVALUE", 3, "LastTime", DateTime.Now.AddMinutes(-17).AddSeconds(-5).ToString(), "PlayerName", "Tester");
+		Play.Start("FATIGUEVALUE", 3, "LastTime", DateTime.Now.AddMinutes(-17).AddSeconds(-5).ToString(System.Globalization.CultureInfo.InvariantCulture), "PlayerName", "Tester");
 		Host.Wait(1);
 		Assert.Equal(5, PlayerPrefs.GetInt("FATIGUEVALUE"));
 		Assert.Equal("5", FatigueValueControl.m_pIns.m_LifeCurrentText.Text);
@@ -67,7 +67,7 @@ public class FatigueTests
 		Assert.Equal(5, PlayerPrefs.GetInt("FATIGUEVALUE"));
 		Assert.False(Play.UI.FatigueRewardTip.activeSelf);
 
-		Play.Load("FATIGUEVALUE", 3, "LastTime", DateTime.Now.AddMinutes(-30).ToString(), "PlayerName", "Tester");
+		Play.Load("FATIGUEVALUE", 3, "LastTime", DateTime.Now.AddMinutes(-30).ToString(System.Globalization.CultureInfo.InvariantCulture), "PlayerName", "Tester");
 		Common.TIME_SERVER_URL = "http://127.0.0.1:1/ServerTime.php";
 		Host.Wait(1);
 		Assert.Equal(3, PlayerPrefs.GetInt("FATIGUEVALUE"));
@@ -112,7 +112,7 @@ public class TaskTests
 	[Fact]
 	public void TodaysTaskIsKeptAShortRunFailsItAndFocusBackWithFullFatigueIsFine()
 	{
-		Play.StartRun("TaskID", 2, "LastTaskTime", DateTime.Today.ToString());
+		Play.StartRun("TaskID", 2, "LastTaskTime", DateTime.Today.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		Assert.Equal(4000, TaskSystem.m_pIns.m_TaskDistance);
 		Assert.Equal(5, TaskSystem.m_pIns.m_TaskRewardNum);
 		Host.Press("_Invoke_StartTaskSystem");
