@@ -76,9 +76,7 @@ public class LeaderboardTests
 
 		Play.StartRun("PlayerName", "Runner");
 		Play.UI.m_Distance = 300;
-		RoleControl.m_pIns.enterDeath(DEATH_TYPE.BLOCK);
-		Host.Wait(1);
-		Host.Press("_invoke_Resurrect_No");
+		Play.EndRun();
 		Host.Wait(2);
 		Host.Press("_invoke_Gear");
 		Host.Press("_invoke_ShowHighScorePanel");

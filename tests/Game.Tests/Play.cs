@@ -90,6 +90,14 @@ public static class Play
 		Assert.True(Drive(() => Road.m_Obj.name != road), "no turn on " + road);
 	}
 
+	/// <summary>The hero dies and the player says no to the resurrection.</summary>
+	public static void EndRun()
+	{
+		RoleControl.m_pIns.enterDeath(DEATH_TYPE.BLOCK);
+		Host.Wait(1);
+		Host.Press("_invoke_Resurrect_No");
+	}
+
 	/// <summary>The hearts the HUD shows.</summary>
 	public static int Hp { get { return System.Array.FindAll(UI.m_Bloods, b => b.renderer.enabled).Length; } }
 

@@ -3,12 +3,6 @@ using Xunit;
 
 public class RunEndTests
 {
-	static void Die()
-	{
-		RoleControl.m_pIns.enterDeath(DEATH_TYPE.BLOCK);
-		Host.Wait(1);
-	}
-
 	[Fact]
 	public void SayingNoToTheResurrectionEndsTheRunBanksTheCoinsAndKeepsTheRecords()
 	{
@@ -16,8 +10,7 @@ public class RunEndTests
 		Host.Wait(2);
 		Play.UI.m_CoinNum = 12;
 		Play.UI.m_GhostKill = 2;
-		Die();
-		Host.Press("_invoke_Resurrect_No");
+		Play.EndRun();
 		int meters = (int)Play.UI.m_Distance;
 		int score = meters * 3 + 12 * 10 + 2 * 50;
 		Assert.Equal("" + score, Play.UI.m_FinishTotalScore.Text);
@@ -45,8 +38,7 @@ public class RunEndTests
 		Assert.Equal("14", Play.UI.m_StatsCoinNumText.Text);
 
 		UI_SlotMachine.m_pIns.AddSpinNum(1);
-		Die();
-		Host.Press("_invoke_Resurrect_No");
+		Play.EndRun();
 		Assert.Equal(14, PlayerPrefs.GetInt("TOTAL_MONEY"));
 		Host.Wait(1.2f);
 		Assert.Equal("SlotPanel", Play.Panel);

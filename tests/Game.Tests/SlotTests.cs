@@ -9,9 +9,7 @@ public class SlotTests
 		Play.StartRun("TOTAL_MONEY", 1000);
 		UI_SlotMachine slot = UI_SlotMachine.m_pIns;
 		slot.AddSpinNum(1);
-		RoleControl.m_pIns.enterDeath(DEATH_TYPE.BLOCK);
-		Host.Wait(1);
-		Host.Press("_invoke_Resurrect_No");
+		Play.EndRun();
 		int money = Play.UI.TotalMoney;
 		Host.Wait(1.2f);
 		Assert.Equal("SlotPanel", Play.Panel);

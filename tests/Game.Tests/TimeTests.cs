@@ -56,9 +56,7 @@ public class FatigueTests
 	{
 		Play.StartRun("FATIGUEVALUE", 4);
 		Play.UI.m_Distance = 2100;
-		RoleControl.m_pIns.enterDeath(DEATH_TYPE.BLOCK);
-		Host.Wait(1);
-		Host.Press("_invoke_Resurrect_No");
+		Play.EndRun();
 		Host.Wait(2.2f);
 		Assert.True(Play.UI.FatigueRewardTip.activeSelf);
 		Assert.Equal("2", Play.UI.m_FatigueRewardNum.Text);
@@ -95,9 +93,7 @@ public class TaskTests
 		Assert.True(Play.UI.m_ActiveNowBtn.active);
 		int fatigue = PlayerPrefs.GetInt("FATIGUEVALUE");
 		Play.UI.m_Distance = task.m_TaskDistance + 1;
-		RoleControl.m_pIns.enterDeath(DEATH_TYPE.BLOCK);
-		Host.Wait(1);
-		Host.Press("_invoke_Resurrect_No");
+		Play.EndRun();
 		Host.Wait(2.2f);
 		Assert.True(Play.UI.ChallengeRewardTip.activeSelf);
 		Assert.Equal(1, PlayerPrefs.GetInt("TaskFinishToday"));
@@ -117,9 +113,7 @@ public class TaskTests
 		Assert.Equal(5, TaskSystem.m_pIns.m_TaskRewardNum);
 		Host.Press("_Invoke_StartTaskSystem");
 		Play.UI.m_Distance = 3000;
-		RoleControl.m_pIns.enterDeath(DEATH_TYPE.BLOCK);
-		Host.Wait(1);
-		Host.Press("_invoke_Resurrect_No");
+		Play.EndRun();
 		Host.Wait(2.2f);
 		Assert.True(Play.UI.ChallengeFailureTip.activeSelf);
 		Assert.Equal(0, PlayerPrefs.GetInt("TaskFinishToday"));
