@@ -326,11 +326,6 @@ namespace UnityEngine
 				new KeyValuePair<string, float>(method, Time.time + delay)));
 		}
 
-		internal static void CancelInvoke(MonoBehaviour mb, string method)
-		{
-			s_Invokes.RemoveAll(p => ReferenceEquals(p.Key, mb) && p.Value.Key == method);
-		}
-
 		static void RunInvokes()
 		{
 			List<KeyValuePair<MonoBehaviour, KeyValuePair<string, float>>> due = s_Invokes.FindAll(p => p.Value.Value <= Time.time + 1e-4f);

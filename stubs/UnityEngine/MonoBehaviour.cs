@@ -29,7 +29,6 @@ namespace UnityEngine
 		internal bool m_Started;
 
 		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
-		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 		public Coroutine StartCoroutine(string methodName)
@@ -38,7 +37,6 @@ namespace UnityEngine
 			if (!found) Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
 			return r is IEnumerator ? StartCoroutine((IEnumerator)r) : null;
 		}
-		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 
 		public static void print(object message) { Debug.Log(message); }
 	}

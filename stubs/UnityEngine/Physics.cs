@@ -10,7 +10,6 @@ namespace UnityEngine
 	{
 		public Vector3 min, max;
 		public Bounds(Vector3 min, Vector3 max) { this.min = min; this.max = max; }
-		public Vector3 center { get { return (min + max) * 0.5f; } }
 		public bool Intersects(Bounds b)
 		{
 			return min.x < b.max.x && max.x > b.min.x && min.y < b.max.y && max.y > b.min.y && min.z < b.max.z && max.z > b.min.z;

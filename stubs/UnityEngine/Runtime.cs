@@ -26,7 +26,6 @@ namespace UnityEngine
 		public static int Range(int min, int max) { return max <= min ? min : s_Rand.Next(min, max); }
 		/// <summary>The float overload includes max.</summary>
 		public static float Range(float min, float max) { return min + (float)(s_Rand.NextDouble() * (max - min)); }
-		public static float value { get { return (float)s_Rand.NextDouble(); } }
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
