@@ -193,8 +193,9 @@ namespace UnityEngine
 				if (!Overlap2D(b, o)) continue;
 				if (d < 0)
 				{
+					// feet less than a step inside a floor stand on its top
 					float gap = b.min.y - o.max.y;
-					if (gap >= -0.001f && gap < -travel) { travel = -Math.Max(gap, 0); stop = c; }
+					if (gap >= -stepOffset && o.min.y < b.min.y && gap < -travel) { travel = -gap; stop = c; }
 				}
 				else
 				{

@@ -32,6 +32,22 @@ public class LifeTests
 	}
 
 	[Fact]
+	public void AHeroRevivedOnALowRoadStandsOnItAndRunsOn()
+	{
+		Play.StartRun("TOTAL_MONEY", 100000);
+		SceneBuilder.m_pIns.EnableHelpCollider(true);
+		Assert.True(Play.Drive(() => Play.RoadInfo.m_shapeType == RoadShapeType.ROAD_LOW, 60));
+		RoleControl.m_pIns.enterDeath(DEATH_TYPE.BLOCK);
+		Host.Wait(1);
+		Host.Press("_invoke_Resurrect_Yes");
+		Host.Wait(3.5f);
+		Assert.Equal(-1.1f, RoleControl.m_pIns.transform.position.y, 0.01f);
+		Play.TurnAtCorner();
+		Assert.False(RoleControl.m_pIns.m_bDead);
+		Play.NoErrors();
+	}
+
+	[Fact]
 	public void ABlockCostsOneLifeOnceABuildingKillsAndTheResurrectPriceGrowsWithTime()
 	{
 		Play.StartRun("ROLE1_HP", 3);
