@@ -344,6 +344,9 @@ public static class GameScene
 		game.DoorEffectRoot = start.m_Door.transform;
 		FillUI(game);
 		game.m_RewardCoinTip.AddComponent<SpriteText>();
+		foreach (GameObject equip in game.m_BtnHeroEquip) equip.renderer.enabled = false;
+		game.m_SensitivityBar.scriptWithMethodToInvoke = game;
+		game.m_SensitivityBar.methodToInvoke = "_invoke_Sensitivity";
 		PGHighScoreBinding.sharedInstance.m_Listener = controller;
 		IABAndroid.callbackObject = controller;
 	}

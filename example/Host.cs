@@ -66,6 +66,12 @@ public static class Host
 				string[] p = arg.Split(new char[] { ' ' }, 2);
 				if (!Press(p[0], p.Length > 1 ? p[1] : null)) output.WriteLine("no button " + p[0]);
 				break;
+			case "slide":
+				string[] v = arg.Split(' ');
+				UISlider slider = GameObject.Find(v[0]).GetComponent<UISlider>();
+				slider.Value = float.Parse(v[1], CultureInfo.InvariantCulture);
+				slider.scriptWithMethodToInvoke.SendMessage(slider.methodToInvoke);
+				break;
 			case "swipe": Swipe(arg); break;
 			case "tap": Tap(); break;
 			case "tilt": Engine.Tilt(float.Parse(arg, CultureInfo.InvariantCulture)); break;
@@ -88,6 +94,17 @@ public static class Host
 		return sb.ToString();
 	}
 
+	/// <summary>The buttons shown and the sliders' values.</summary>
+	static string Controls(Transform root)
+	{
+		StringBuilder sb = new StringBuilder();
+		foreach (Renderer r in root.gameObject.GetComponentsInChildren<Renderer>())
+			if (r.name.Contains("Btn") && r.enabled && r.gameObject.activeInHierarchy) sb.Append(" " + r.name.Replace("m_", ""));
+		foreach (UISlider s in root.gameObject.GetComponentsInChildren<UISlider>())
+			sb.Append(string.Format(CultureInfo.InvariantCulture, " {0}={1:0.##}", s.name.Replace("m_", ""), s.Value));
+		return sb.ToString();
+	}
+
 	/// <summary>What the screen shows: the panel and its texts, open tips, the hero, the run, the reaper, camera and audio.</summary>
 	public static string Show()
 	{
@@ -96,7 +113,7 @@ public static class Host
 		if (ui == null) return "level: " + Application.loadedLevelName + "\n";
 		UIPanel panel = ui.m_PanelManager.CurrentPanel;
 		sb.AppendLine("panel: " + (panel == null ? "-" : panel.name));
-		if (panel != null) sb.AppendLine("texts:" + Texts(panel.transform));
+		if (panel != null) sb.AppendLine("texts:" + Texts(panel.transform) + "\ncontrols:" + Controls(panel.transform));
 		sb.AppendLine("hud:" + Texts(GameObject.Find("Common").transform));
 		sb.AppendLine(string.Format("profile: name {0} money {1} fatigue {2} hero {3} tutorial {4}", PlayerPrefs.GetString("PlayerName"),
 			PlayerPrefs.GetInt("TOTAL_MONEY"), PlayerPrefs.GetInt("FATIGUEVALUE", Common.LIFE_MAX), PlayerPrefs.GetInt("ACTIVE_ROLE") + 1,

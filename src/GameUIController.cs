@@ -1163,6 +1163,31 @@ public class GameUIController : MonoBehaviour {
 		ProfileManager.GetSingleton().DeleteProfile();
 		RoleLogic.m_pIns.LogicInfoInit();
 		
+		// the running game reads the fresh profile again, as Start does
+		InitRecordData();
+		InitCanUseItem();
+		InitSettingData();
+		for(int i = 0; i < m_BtnHeroUnlock.Length; ++i)
+		{
+			m_BtnHeroUnlock[i].renderer.enabled = true;
+			m_BtnHeroUnlock[i].collider.enabled = true;
+			m_BtnHeroMoney[i].renderer.enabled = true;
+			m_BtnHeroEquip[i].renderer.enabled = false;
+			m_BtnHeroEquip[i].collider.enabled = false;
+			for(int j = 1; j <= 3; ++j)
+			{
+				DisplaySkillItem((RoleType)(i + 1), (RoleSkill)j);
+			}
+		}
+		InitRoleInfo();
+		for(int i = Common.ITEM_START; i <= Common.ITEM_END; ++i)
+		{
+			m_ItemPrice[i].renderer.enabled = true;
+			foreach(Renderer r in m_ItemLevel[i].gameObject.GetComponentsInChildren<Renderer>()) r.enabled = true;
+			foreach(Renderer r in m_ItemLevelMax[i].gameObject.GetComponentsInChildren<Renderer>()) r.enabled = false;
+			DisplayShopItem((Item_Type)i);
+		}
+		
 		// Log 
 		Debug.Log("_invoke_DeleteProfile");
 		

@@ -31,10 +31,9 @@ public class ProfileManager
 		}
 	}
 	public void DeleteProfile(){
-		// Wipes every PlayerPrefs key, including INIT_PROFILE, which createProfile does not write
-		// back. The next Init therefore writes the defaults again.
+		// Wipes every PlayerPrefs key, then Init writes INIT_PROFILE and the defaults again.
 		PlayerPrefs.DeleteAll ();
-		createProfile ();
+		Init ();
 	}
 	/// <summary>
 	/// Overwrites every listed key unconditionally. PlayerPrefs.Save is not called, so the values

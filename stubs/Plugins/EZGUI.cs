@@ -37,9 +37,12 @@ public class UIProgressBar : MonoBehaviour
 	public float Value;
 }
 
+/// <summary>A drag sets Value, then the slider calls methodToInvoke on scriptWithMethodToInvoke.</summary>
 public class UISlider : MonoBehaviour
 {
 	public float Value;
+	public MonoBehaviour scriptWithMethodToInvoke;
+	public string methodToInvoke;
 }
 
 public class UIRadioBtn : MonoBehaviour

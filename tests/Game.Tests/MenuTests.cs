@@ -17,8 +17,7 @@ public class OptionTests
 		Assert.True(MusicController.m_pIns.m_Source.mute);
 		Assert.True(SoundController.m_pIns.m_Sources[0].mute);
 
-		Play.UI.m_SensitivityBar.Value = 0.9f;
-		Host.Press("_invoke_Sensitivity");
+		Host.Command("slide m_SensitivityBar 0.9", TextWriter.Null);
 		Assert.Equal(0.9f, Play.UI.m_SensitivityRate);
 		Host.Press("_invoke_Gear");
 		Assert.Equal("InitPanel", Play.Panel);
@@ -31,6 +30,18 @@ public class OptionTests
 		Assert.Equal(0, PlayerPrefs.GetInt("TOTAL_MONEY", -1));
 		Assert.Equal(0, PlayerPrefs.GetInt("ROLE2", -1));
 		Assert.Equal(1, PlayerPrefs.GetInt("SETTING_SOUND"));
+		Assert.Equal(0, Play.UI.TotalMoney);
+		Assert.Equal("0", Play.UI.m_ShopMoney.Text);
+		Assert.False(Play.UI.UnlockRole2);
+		Assert.True(Play.UI.m_BtnHeroUnlock[1].renderer.enabled);
+		Assert.Equal(0.5f, Play.UI.m_SensitivityRate);
+		Host.Press("_invoke_item_upgrade1");
+		Assert.Equal(0, PlayerPrefs.GetInt("ITEM_Magnet"));
+		Assert.Equal(0, PlayerPrefs.GetInt("TOTAL_MONEY"));
+		// a restart keeps what is won after the deletion
+		PlayerPrefs.SetInt("TOTAL_MONEY", 700);
+		ProfileManager.GetSingleton().Init();
+		Assert.Equal(700, PlayerPrefs.GetInt("TOTAL_MONEY"));
 		Play.NoErrors();
 	}
 
