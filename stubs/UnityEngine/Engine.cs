@@ -47,7 +47,7 @@ namespace UnityEngine
 			ExceptionCount = 0; LastException = null; QuitRequested = false; BuildingAssets = false;
 			Time.Reset(); Input.Reset(); PlayerPrefs.Reset(); Resources.Reset(); Application.Reset();
 			AudioListener.pause = false;
-			Random.seed = 0;
+			Random.seed = new System.Random().Next(); // a new seed on each launch, as on the device
 		}
 
 		// ---------------------------------------------------------------- host API

@@ -34,16 +34,16 @@ public class LifeTests
 	[Fact]
 	public void AHeroRevivedOnALowRoadStandsOnItAndRunsOn()
 	{
-		Play.StartRun("TOTAL_MONEY", 100000);
-		SceneBuilder.m_pIns.EnableHelpCollider(true);
-		Assert.True(Play.Drive(() => Play.RoadInfo.m_shapeType == RoadShapeType.ROAD_LOW, 60));
+		Play.StartRun("TOTAL_MONEY", 1000);
+		Play.Road.m_Obj = SceneBuilder.m_pIns.BuildRoad(RoadID.RoadID_Low_04, new Vector3(1000, 0, 0), 0);
+		Play.Road.m_ID = RoadID.RoadID_Low_04;
 		RoleControl.m_pIns.enterDeath(DEATH_TYPE.BLOCK);
 		Host.Wait(1);
 		Host.Press("_invoke_Resurrect_Yes");
-		Host.Wait(3.5f);
-		Assert.Equal(-1.1f, RoleControl.m_pIns.transform.position.y, 0.01f);
-		Play.TurnAtCorner();
+		Host.Wait(4.5f);
 		Assert.False(RoleControl.m_pIns.m_bDead);
+		Assert.Equal(-1.1f, RoleControl.m_pIns.transform.position.y, 0.01f);
+		Assert.True(RoleControl.m_pIns.transform.position.z > 3 + 10);
 		Play.NoErrors();
 	}
 

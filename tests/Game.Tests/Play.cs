@@ -16,6 +16,7 @@ public static class Play
 	{
 		Engine.Log = TextWriter.Null;
 		GameScene.Start(null);
+		Random.seed = 0;
 		if (prefs.Length > 0) ProfileManager.GetSingleton().Init();
 		for (int i = 0; i + 1 < prefs.Length; i += 2)
 		{

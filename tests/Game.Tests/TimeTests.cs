@@ -106,6 +106,20 @@ public class TaskTests
 	}
 
 	[Fact]
+	public void LaunchesOnAFreshProfileDrawDifferentTasks()
+	{
+		HashSet<int> ids = new HashSet<int>();
+		for (int i = 0; i < 12; i++)
+		{
+			GameScene.Start(null);
+			Host.Frames(2);
+			ids.Add(PlayerPrefs.GetInt("TaskID", -1));
+		}
+		Assert.True(ids.Count > 1);
+		Assert.DoesNotContain(-1, ids);
+	}
+
+	[Fact]
 	public void TodaysTaskIsKeptAShortRunFailsItAndFocusBackWithFullFatigueIsFine()
 	{
 		Play.StartRun("TaskID", 2, "LastTaskTime", DateTime.Today.ToString(System.Globalization.CultureInfo.InvariantCulture));
