@@ -588,9 +588,10 @@ public static class GameScene
 				dt.WeaponTrailMats = mats;
 				dt.m_Wave1Attack1 = Wave(root, "Wave1Attack1", 2);
 				dt.m_Wave2Attack1 = Wave(root, "Wave2Attack1", 3);
-				dt.m_Wave2Attack2 = Wave(root, "Wave2Attack2", 4);
+				// the second wave of an attack reaches the reaper where it keeps pace, about 8 ahead
+				dt.m_Wave2Attack2 = Wave(root, "Wave2Attack2", 8);
 				dt.m_Wave3Attack1 = Wave(root, "Wave3Attack1", 4);
-				dt.m_Wave3Attack2 = Wave(root, "Wave3Attack2", 6);
+				dt.m_Wave3Attack2 = Wave(root, "Wave3Attack2", 8);
 				break;
 			case RoleType.ROBOT_HERO:
 				RobotTrailControl r = root.AddComponent<RobotTrailControl>();

@@ -141,8 +141,9 @@ public static class Host
 			ui.m_Distance, ui.m_CoinNum, ui.m_GhostKill, SpeedManager.m_pIns.speed, ui.m_ProgressBar.Value, ui.m_PauseGame ? "yes" : "no"));
 		sb.AppendLine(string.Format("road: {0} {1} roads built {2}, monsters on it {3}", road.m_Obj == null ? "-" : road.m_Obj.name,
 			road.m_Obj == null ? "" : road.m_ID.ToString(), SceneBuilder.m_pIns.m_RoadID, MonstersOn(road)));
-		sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "reaper: pos {0} state {1} hurting bar {2:F2}",
-			DeathControl.m_pIns.transform.position, DeathControl.m_pIns.m_characterState, ui.m_DeathHurtingBar.Value));
+		sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "reaper: pos {0} state {1}{2} hurting bar {3:F2}",
+			DeathControl.m_pIns.transform.position, DeathControl.m_pIns.m_characterState,
+			DeathControl.m_pIns.GetComponentsInChildren<Animation>()[0].IsPlaying("hurt") ? " hurt" : "", ui.m_DeathHurtingBar.Value));
 		sb.AppendLine("camera: " + Camera.main.transform.position);
 		int lightning = 0, effects = 0;
 		foreach (GameObject g in Engine.SceneObjects)

@@ -33,6 +33,26 @@ public class ReaperTests
 	}
 
 	[Fact]
+	public void TheDemonsSecondWaveHitsTheReaperWhereItKeepsPace()
+	{
+		Play.StartRun("ROLE5", 1, "ACTIVE_ROLE", 4, "ROLE5_ATTACK", 3);
+		Play.NoMonsters();
+		Transform hero = RoleControl.m_pIns.transform;
+		int green = SceneManager.m_pIns.m_GameObjDic["CoinGreen"].Count;
+		Host.Tap();
+		Host.Wait(0.1f);
+		Host.Tap();
+		// out of the sword's reach (it is not hunting), 8 ahead as it keeps pace; a hit drops a green coin
+		Assert.True(Play.RunUntil(delegate
+		{
+			DeathControl.m_pIns.transform.position = hero.position + hero.forward * 8 + new Vector3(0, 1.6f, 0);
+			return SceneManager.m_pIns.m_GameObjDic["CoinGreen"].Count < green;
+		}, 1));
+		Assert.True(RoleControl.m_pIns.m_animation.IsPlaying("attack2"));
+		Play.NoErrors();
+	}
+
+	[Fact]
 	public void TheHuntingCountdownNeedsTenToAppear()
 	{
 		Play.StartRun();
