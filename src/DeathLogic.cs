@@ -576,6 +576,7 @@ public class DeathLogic : MonoBehaviour {
 			if(nTemp == 0)
 			{
 				GameObject obj = SceneManager.m_pIns.GetGameObj("ItemSpin");
+				if (obj == null) obj = (GameObject)Instantiate(PrefabInterface.m_pIns.getItem((int)Item_Type.Item_Spin));
 				obj.SetActiveRecursively(true);
 				obj.transform.position = transform.position + transform.forward*3;
 				obj.transform.rotation = transform.rotation;
@@ -649,6 +650,7 @@ public class DeathLogic : MonoBehaviour {
 		case REWARD_TYPE.DeathReward:
 		{
 			GameObject obj = SceneManager.m_pIns.GetGameObj("ItemTreasure");
+			if (obj == null) obj = (GameObject)Instantiate(PrefabInterface.m_pIns.getItem((int)Item_Type.Item_Treasure));
 			obj.SetActiveRecursively(true);
 			obj.transform.position = transform.position;
 			obj.transform.rotation = transform.rotation;

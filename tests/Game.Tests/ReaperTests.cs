@@ -114,6 +114,23 @@ public class ReaperTests
 		Assert.True(Play.RunUntil(() => Play.UI.m_CoinNum > coins, 2));
 		Play.NoErrors();
 	}
+
+	static int Shown(string tag) { return new List<GameObject>(Engine.SceneObjects).FindAll(g => g.tag == tag && g.active).Count; }
+
+	[Fact]
+	public void ItemDropsTakeANewCopyWhenTheirPoolIsOut()
+	{
+		Play.StartRun();
+		while (SceneManager.m_pIns.GetGameObj("ItemSpin") != null) { }
+		while (SceneManager.m_pIns.GetGameObj("ItemTreasure") != null) { }
+		int spins = Shown("ItemSpin"), treasures = Shown("ItemTreasure");
+		// a third of the small rewards draw the spin
+		for (int i = 0; i < 9; i++) DeathLogic.m_pIns.DropRewards(DeathLogic.REWARD_TYPE.SmallReward);
+		DeathLogic.m_pIns.DropRewards(DeathLogic.REWARD_TYPE.DeathReward);
+		Assert.True(Shown("ItemSpin") > spins);
+		Assert.Equal(treasures + 1, Shown("ItemTreasure"));
+		Play.NoErrors();
+	}
 }
 
 public class CameraTests
