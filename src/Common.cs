@@ -160,8 +160,8 @@ public class Common
     /// <returns></returns>
     public static bool TURN_MATCH_ROAD(RoadType type, ROLE_ACTION act)
     {
-        // A road that turns both ways accepts any action, not only a turn.
-        if (type == RoadType.ROAD_BOTH_TURN)
+        // A road that turns both ways accepts a turn either way.
+        if (type == RoadType.ROAD_BOTH_TURN && (act == ROLE_ACTION.ACTION_TURN_LEFT || act == ROLE_ACTION.ACTION_TURN_RIGHT))
         {
             return true;
         }

@@ -286,6 +286,10 @@ public class DeathControl : MonoBehaviour {
 		if( !m_HeroSyncDeathTurning ) {
 			return false;
 		}
+		// Without a dash only a pending turn command turns.
+		if( m_turnAction == ROLE_ACTION.ACTION_NONE && !m_bDash ) {
+			return false;
+		}
 
 		Transform roadTrans = SceneBuilder.m_pIns.m_CurrentRoad.m_Obj.transform;
 		Vector3 curPos = roadTrans.InverseTransformPoint(gameObject.transform.position);

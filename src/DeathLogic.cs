@@ -116,6 +116,8 @@ public class DeathLogic : MonoBehaviour {
 		m_TotalExistTime = 12;
 		m_CurrentExistTime = 0;
 		m_AppearStatus = DEATH_APPEAR_STATUS.FAR_AWAY;
+		m_ObjProgress = 1;
+		m_CurrentProgress = 1;
 		GameUIController.m_pIns.SetHurtingProgress(1);
 		m_HuntingTimeCounter = 0;
 	}

@@ -112,7 +112,7 @@ public class FatigueValueControl : MonoBehaviour
 		string dateTimeString = GetCurrentDateTimeString (www);
 
 		// 当m_StartServerTime未赋值，将网络时间赋给它，同时记录本地时间，作为对比实现时间同步
-		if (m_StartServerTime.ToString () == "01/01/0001") 
+		if (m_StartServerTime == Convert.ToDateTime ("01/01/0001")) 
 		{
 			m_StartServerTime = StringToDateTime(dateTimeString);
 
@@ -188,7 +188,7 @@ public class FatigueValueControl : MonoBehaviour
 	/// <returns></returns>
 	public DateTime StringToDateTime(String dateTimeString)
 	{
-		DateTime result = Convert.ToDateTime(dateTimeString);
+		DateTime result = Convert.ToDateTime(dateTimeString, System.Globalization.CultureInfo.InvariantCulture);
 
 		return result;
 	}
@@ -242,7 +242,7 @@ public class FatigueValueControl : MonoBehaviour
 		//  虚拟时间更迭。（有时会卡顿）
 		if(Time.time > timeUnity + 1f)
 		{
-			timeUnity = Time.time;
+			timeUnity += 1f;
 			m_TimeNow = m_TimeNow.AddSeconds(1);
 		}
 		

@@ -507,7 +507,10 @@ public class MonsterControl : MonoBehaviour {
             else
             {
                 //怪物已出现，则警示标志消失
-                WarningFlag.m_pIns.DisableRender();
+                if (IsHandleWarningFlag())
+                {
+                    WarningFlag.m_pIns.DisableRender();
+                }
             }
         }
     }

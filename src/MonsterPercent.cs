@@ -47,7 +47,8 @@ public class MonsterPercent : MonoBehaviour {
             }
             else
             {
-                 m_NumList[i] = (int)((100.0f - m_MonsterTypePercentList[i]) / m_MonsterTypeDeltaPercentList[i]);
+                 // A zero delta never changes the chance, so it puts no bound on the steps.
+                 m_NumList[i] = m_MonsterTypeDeltaPercentList[i] == 0 ? int.MaxValue : (int)((100.0f - m_MonsterTypePercentList[i]) / m_MonsterTypeDeltaPercentList[i]);
             }
         }
         // After sorting, minnum is the fewest steps any type allows. An empty list makes index 0

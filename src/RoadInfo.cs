@@ -36,7 +36,7 @@ public class RoadInfo {
 		m_RoadStuffList = new List<int>();
 		m_ItemPosList = new List<Vector3>();
 		
-		for (int i = 0; i < num - 1; ++i) {
+		for (int i = 0; i < num; ++i) {
 			AddSection(SectionType.SECTION_NORMAL_COMPLETE);
 		}
 		if (num - 1 >= 0) {
@@ -60,7 +60,7 @@ public class RoadInfo {
 
 	public void InsertSection(SectionType type, int index) {
 		SectionInfo info = SectionFactory.GetSingleton ().GetSectionInfo (type);
-		if (info == null || index > (m_SectionNum - 1)) {
+		if (info == null || index > (m_SectionList.Count - 1)) {
 			return;
 		}
 		m_SectionList[index] = info;

@@ -585,8 +585,8 @@ public class RoleControl : MonoBehaviour
             }
         }
 
-		if (Application.platform != RuntimePlatform.Android ||
-			Application.platform == RuntimePlatform.IPhonePlayer)
+		if (Application.platform != RuntimePlatform.Android &&
+			Application.platform != RuntimePlatform.IPhonePlayer)
 		{
 			return move;
 		}

@@ -156,7 +156,11 @@ public class SceneBuilder : MonoBehaviour
 
         //HardLevel
         
-        if (m_RoadNum > 7 && m_RoadNum < 15)
+        if (m_RoadNum <= 7)
+        {
+            m_HardLevel = RoadHardLevel.ROAD_SIMPLE;
+        }
+        else if (m_RoadNum > 7 && m_RoadNum < 15)
         {
             m_HardLevel = RoadHardLevel.ROAD_NORMAL;
         }

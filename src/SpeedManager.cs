@@ -79,8 +79,8 @@ public class SpeedManager : MonoBehaviour {
 		
 		public void Reset(bool able)
 		{
-				speed = MIN_SPEED;
 				SetEnable(able);
+				speed = MIN_SPEED;
 		}
 		public void SetEnable(bool able)
 	    {
@@ -174,11 +174,16 @@ public class SpeedManager : MonoBehaviour {
 				{
 						return;
 				}
-				dashStartSpeed = speed + dashEndAddedSpeed;
+				// A dash during a dash runs its full time again and keeps the first restore speed.
+				if (!RoleControl.m_pIns.m_bDash)
+				{
+						dashStartSpeed = speed + dashEndAddedSpeed;
+				}
 				if (dashStartSpeed > MAX_SPEED)
 				{
 						dashStartSpeed = MAX_SPEED;
 				}
+				dashTimer = 0;
 				m_DashTime = dashTime;
 				RenderBeginDash();
 				CameraFocus.m_pIns.StartShakeFollow(2f);
@@ -208,14 +213,12 @@ public class SpeedManager : MonoBehaviour {
 										        continue;
 										    }
 										    // bufferIndex counts materials across all renderers,
-										    // so the saved shader and texture arrays must hold at
-										    // least the total material count. Saved colours are
-										    // indexed by k, the position within a renderer,
-										    // instead.
+										    // so the saved shader, colour and texture arrays must
+										    // hold at least the total material count.
 										    m_NormalShaderArray[bufferIndex] = cTempObj.materials[k].shader;
 										    if (cTempObj.materials[k].shader == normalShader || cTempObj.materials[k].shader == fireShader)
 										    {
-										        m_NormalColorArray[k] = cTempObj.materials[k].color;
+										        m_NormalColorArray[bufferIndex] = cTempObj.materials[k].color;
 										    }
 										    cTempObj.materials[k].shader = normalShader;
 										    cTempObj.materials[k].color = new Color(1, 1, 1, 0.5f);
@@ -249,7 +252,8 @@ public class SpeedManager : MonoBehaviour {
 		public void RenderEndDash()
 		{
 				// Also called from SetEnable and Reset, so the materials are restored and the
-				// speed is set to dashStartSpeed even when no dash was active.
+				// speed is set to dashStartSpeed even when no dash was active (Reset then sets
+				// MIN_SPEED).
 				dashTimer = 0;//clear time
 		        RoleControl.m_pIns.m_bDash = false;		       
 		               
@@ -275,7 +279,7 @@ public class SpeedManager : MonoBehaviour {
 							            cTempObj.materials[k].shader = m_NormalShaderArray[bufferIndex];
 							            if (cTempObj.materials[k].shader == normalShader || cTempObj.materials[k].shader == fireShader)
 							            {
-							                cTempObj.materials[k].color = m_NormalColorArray[k];
+							                cTempObj.materials[k].color = m_NormalColorArray[bufferIndex];
 							            }
 							            cTempObj.materials[k].mainTexture = m_NormalTexArray[bufferIndex];
 							            ++bufferIndex;

@@ -213,9 +213,8 @@ public class TaskSystem : MonoBehaviour
 				sec0 = ct.GetField("Sec").ToString();
 				sec0 = sec0.Replace("\"", string.Empty);
 			}  
-			// The fields are joined as month/day/year h:m:s and then parsed with
-			// Convert.ToDateTime, which uses the current culture. A locale with day-first dates
-			// would read the fields differently.
+			// The fields are joined as month/day/year h:m:s and parsed month-first, whatever the
+			// device's locale.
 			currentTime = mon0 + "/" + day0 + "/" + year0 + " " + hour0 + ":" + min0 + ":" + sec0;
 			
 		}
@@ -227,7 +226,7 @@ public class TaskSystem : MonoBehaviour
 	//时间格式转换
 	public DateTime StringToDateTime(string dateTimeString)
 	{
-		DateTime dateTime = Convert.ToDateTime(dateTimeString);
+		DateTime dateTime = Convert.ToDateTime(dateTimeString, System.Globalization.CultureInfo.InvariantCulture);
 		return dateTime;
 	}
 	
@@ -259,7 +258,7 @@ public class TaskSystem : MonoBehaviour
 		//1s
 		if(Time.time > timeUnity + 1f)
 		{
-			timeUnity = Time.time;
+			timeUnity += 1f;
 			m_TimeNow = m_TimeNow.AddSeconds(1.0);//1s
 		}
 		//时间差

@@ -116,10 +116,11 @@ public class UI_Slot : MonoBehaviour {
 		
 		float ypos = transform.localPosition.y - SlotData.MAX_HEIGHT;
 		// Turns the offset below MAX_HEIGHT into a cell index. At y = -206, (-206+38)/-84 = 2.
-		// Anything above MAX_HEIGHT gives a negative value, which the clamp raises to 0.
+		// Anything above MAX_HEIGHT gives a negative value, which the clamp raises to 0. Cell c
+		// holds item c-1 (ITEM_POS), and cell 0 item 5.
 		float ItemNum = ypos / -SlotData.HEIGHT_ONE;
 		int Item = (int) ItemNum;
-		Item = Mathf.Clamp ((int) ItemNum, 0, 5);
+		Item = (Mathf.Clamp ((int) ItemNum, 0, 5) + 5) % 6;
 		return (SLOT_ITEM)Item;
 	}
 

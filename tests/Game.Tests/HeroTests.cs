@@ -14,6 +14,10 @@ public class SteeringTests
 		Engine.Tilt(-0.3f);
 		Host.Wait(0.6f);
 		Assert.Equal(-0.9f, Play.HeroOnRoad.x, 1);
+		Application.platform = RuntimePlatform.IPhonePlayer;
+		Engine.Tilt(0.3f);
+		Host.Wait(0.6f);
+		Assert.Equal(0.9f, Play.HeroOnRoad.x, 1);
 
 		Host.Swipe("up");
 		Host.Frames(2);

@@ -70,8 +70,11 @@ public class DashTests
 		Assert.False(RoleControl.m_pIns.m_bDead);
 		Assert.NotEqual(road, Play.Road.m_Obj.name);
 
+		// a dash picked up during the dash starts its time again;
 		// ITEM_Dash level 1 lasts 400 / 35 seconds, then the run goes on 0.4 faster than before
-		Assert.True(Play.RunUntil(() => !RoleControl.m_pIns.m_bDash, 8));
+		RoleLogic.m_pIns.AddItem(Item_Type.Item_Dash);
+		start = Time.time;
+		Assert.True(Play.RunUntil(() => !RoleControl.m_pIns.m_bDash, 13));
 		Assert.InRange(Time.time - start, Common.ItemDashTime(1), Common.ItemDashTime(1) + 0.1f);
 		Assert.Equal(before + 0.4f, SpeedManager.m_pIns.speed, 1);
 		Assert.False(RoleControl.m_pIns.m_bDead);
@@ -93,6 +96,11 @@ public class DashTests
 
 		Play.PlaceOnRoad("ItemDash", new Vector3(0, 1, Play.HeroOnRoad.z + 5));
 		Assert.True(Play.RunUntil(() => RoleControl.m_pIns.m_bDash, 1));
+		// leaving the run mid-dash puts the speed back to its minimum
+		Host.Press("_invoke_Gear");
+		Host.Press("_invoke_Gear");
+		Assert.Equal("InitPanel", Play.Panel);
+		Assert.Equal(SpeedManager.MIN_SPEED, SpeedManager.m_pIns.speed);
 
 		Play.StartRun("ITEM_USE_BOOST_AHEAD", 1);
 		Host.Press("_invoke_UseBoostAhead");

@@ -64,7 +64,7 @@ public class SceneryTests
 		Host.Frames(1);
 		Assert.Equal(new Vector3(-360, -5, 480), WaterCentre());
 
-		Play.StartRun();
+		Play.StartRun("ROLE1_HP", 3);
 		Play.NoMonsters();
 		Play.RunUntil(() => Play.HeroOnRoad.z > -10, 5);
 		MonsterControl fire = Play.PlaceMonster(Play.HeroOnRoad.z + 40, MonsterControl.MonsterType.Fire);
@@ -77,6 +77,18 @@ public class SceneryTests
 		}, 3);
 		Assert.True(flashed);
 		Assert.False(WarningFlag.m_pIns.renderer.enabled);
+
+		// the next fire monster flashes it in turn, the first one (appeared) left standing
+		MonsterControl next = Play.PlaceMonster(Play.HeroOnRoad.z + 40, MonsterControl.MonsterType.Fire);
+		Host.Frames(1);
+		int shown = 0, longest = 0;
+		Play.RunUntil(delegate
+		{
+			shown = WarningFlag.m_pIns.renderer.enabled && WarningFlag.m_pIns.m_Handle == next.gameObject ? shown + 1 : 0;
+			longest = System.Math.Max(longest, shown);
+			return next.RoleDistance() < 18;
+		}, 3);
+		Assert.True(longest > 1, "shown for " + longest + " frames at most");
 		Play.NoErrors();
 	}
 }

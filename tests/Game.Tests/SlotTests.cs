@@ -52,6 +52,7 @@ public class SlotTests
 		Host.Wait(0.6f);
 		Assert.Equal(SLOT_STATE.STAY, reel.m_State);
 		Assert.Equal(SlotData.ITEM_POS[(int)SLOT_ITEM.MONEY_SMALL], reel.transform.localPosition.y);
+		Assert.Equal(SLOT_ITEM.MONEY_SMALL, reel.GetSlotItem());
 
 		slot.SlotReward(SLOT_ITEM.DASH);
 		Host.Wait(1);

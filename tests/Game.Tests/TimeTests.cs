@@ -150,6 +150,14 @@ public class DailyTimeTests
 		Host.Wait(1);
 		Assert.Equal(1, DailyTime.m_pIns.m_getInternetTimeResult);
 		Assert.Equal(DateTime.Today, DailyTime.m_pIns.m_currentDateTime);
+
+		// on a day-first device too, and the fatigue clock keeps its first server time
+		Play.Load("PlayerName", "Tester");
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("en-GB");
+		Host.Wait(1);
+		Assert.Equal(DateTime.Today, TaskSystem.m_pIns.m_TimeNow.Date);
+		Assert.Equal(DateTime.Today, FatigueValueControl.m_pIns.m_StartServerTime.Date);
+		Play.NoErrors();
 	}
 
 	[Fact]
