@@ -70,8 +70,16 @@ public class DashTests
 		Assert.False(RoleControl.m_pIns.m_bDead);
 		Assert.NotEqual(road, Play.Road.m_Obj.name);
 
-		// a dash picked up during the dash starts its time again;
 		// ITEM_Dash level 1 lasts 400 / 35 seconds, then the run goes on 0.4 faster than before
+		Assert.True(Play.RunUntil(() => !RoleControl.m_pIns.m_bDash, 8));
+		Assert.InRange(Time.time - start, Common.ItemDashTime(1), Common.ItemDashTime(1) + 0.1f);
+		Assert.Equal(before + 0.4f, SpeedManager.m_pIns.speed, 1);
+		Assert.False(RoleControl.m_pIns.m_bDead);
+
+		// a dash picked up during the dash starts its time again and keeps the restore speed
+		before = SpeedManager.m_pIns.speed;
+		Host.Press("_invoke_Invincible");
+		Host.Wait(3);
 		RoleLogic.m_pIns.AddItem(Item_Type.Item_Dash);
 		start = Time.time;
 		Assert.True(Play.RunUntil(() => !RoleControl.m_pIns.m_bDash, 13));
