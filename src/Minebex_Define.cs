@@ -1,8 +1,3 @@
-class Placeholder
-{
-}
-
-
 public enum AttackLevel
 {
 	Level_None = 0,
