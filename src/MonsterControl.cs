@@ -339,7 +339,7 @@ public class MonsterControl : MonoBehaviour {
         Vector3 heroLocalPos = theRoadTransform.InverseTransformPoint(RoleControl.m_pIns.transform.position);
         Vector3 monsterLocalPos = theRoadTransform.InverseTransformPoint(m_MyTransform.position);
         Debug.Log("rolePos  " + heroLocalPos.z + "MonPos  " + monsterLocalPos.z);
-        TouchScreenInput.ttt = "" + heroLocalPos.z + "  " + monsterLocalPos.z;
+        TouchScreenInput.debugText = "" + heroLocalPos.z + "  " + monsterLocalPos.z;
         return monsterLocalPos.z - heroLocalPos.z;
         
     }

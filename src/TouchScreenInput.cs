@@ -9,7 +9,7 @@ public class TouchScreenInput : MonoBehaviour {
 	public static TouchScreenInput m_pIns = null;
 
 	public static int attNum = 0;
-	public static string ttt = string.Empty;
+	public static string debugText = string.Empty;
 
 	public bool m_bStart = false;
 	//滑动判定距离(像素)
