@@ -25,10 +25,8 @@ public class Shadow : MonoBehaviour {
 		// Casts from one unit above the role straight down, up to 100 units, skipping the coin
 		// layer. If nothing is hit, the shadow keeps its last position.
 		if (Physics.Raycast(v, -Vector3.up, out mHit, 100, mask)) {
-			Vector3 vTmp = transform.position;
 			// Lifted 0.1 above the hit point so it sits just over the surface.
-			vTmp = mHit.point + new Vector3(0, 0.1f, 0);
-			transform.position = vTmp;
+			transform.position = mHit.point + new Vector3(0, 0.1f, 0);
 		}
 	}
 

@@ -119,8 +119,7 @@ public class UI_Slot : MonoBehaviour {
 		// Anything above MAX_HEIGHT gives a negative value, which the clamp raises to 0. Cell c
 		// holds item c-1 (ITEM_POS), and cell 0 item 5.
 		float ItemNum = ypos / -SlotData.HEIGHT_ONE;
-		int Item = (int) ItemNum;
-		Item = (Mathf.Clamp ((int) ItemNum, 0, 5) + 5) % 6;
+		int Item = (Mathf.Clamp ((int) ItemNum, 0, 5) + 5) % 6;
 		return (SLOT_ITEM)Item;
 	}
 
