@@ -7,7 +7,7 @@ public class DemonTrailControl : MonoBehaviour {
 	
 	public	MeleeWeaponTrail	m_WeaponTrail_Right;
 
-	public	static	float		start	= 0.033333335f;
+	public	static	float		start	= 1.0f/30;
 	public static	float		end		= 1f;
 	
 	public	static	float		MAX_TIME	= 1.2f;
